@@ -1,0 +1,35 @@
+using UnityEngine;
+
+public class ControllingCameraAspectScript : MonoBehaviour {
+
+    // Use this for initialization
+    void Start()
+    {
+        // The design aspect is 750×1334 portrait. For example, 1080×1920 gives scaleheight ≈
+        // 1.0005, which yields a pillarbox of width ≈ 0.9995 centred horizontally.
+        float targetaspect = 750.0f / 1334.0f;
+        float windowaspect = (float)Screen.width / (float)Screen.height;
+        float scaleheight = windowaspect / targetaspect;
+        Camera camera = GetComponent<Camera>();
+        // A narrower screen keeps the full width and gets bars at the top and bottom.
+        if (scaleheight < 1.0f)
+        {
+            Rect rect = camera.rect;
+            rect.width = 1.0f;
+            rect.height = scaleheight;
+            rect.x = 0;
+            rect.y = (1.0f - scaleheight) / 2.0f;
+            camera.rect = rect;
+        }
+        else // add pillarbox
+        {
+            float scalewidth = 1.0f / scaleheight;
+            Rect rect = camera.rect;
+            rect.width = scalewidth;
+            rect.height = 1.0f;
+            rect.x = (1.0f - scalewidth) / 2.0f;
+            rect.y = 0;
+            camera.rect = rect;
+        }
+    }
+}
