@@ -96,6 +96,9 @@ public class GameTests
         Host.Click("MusicOnButton");
         Assert.False(music.mute);
         Assert.Equal(1, PlayerPrefs.GetInt("Music"));
+        Object.Destroy(music.gameObject);
+        Engine.Frame(0);
+        Assert.Null(GameObject.Find("Music"));
     }
 
     [Fact]
@@ -195,9 +198,15 @@ public class GameTests
         Assert.True(Signed(arm.transform.eulerAngles.x) > tilted);
         Assert.True(arm.Hand.GetComponent<BoxCollider>().enabled);
         arm.IsAHit = true;
-        Host.Run(1);
+        Host.Run(0.2f);
         Assert.Equal(0, Signed(arm.transform.eulerAngles.x), 1);
         Assert.False(arm.Hand.GetComponent<BoxCollider>().enabled);
+        for (int release = 0; release < 10; release++)
+        {
+            arm.gameObject.SendMessage("OnMouseDown");
+            arm.gameObject.SendMessage("OnMouseUp");
+        }
+        Assert.Equal(11, arm.GetComponent<AudioSource>().played.Count);
     }
 
     [Fact]
