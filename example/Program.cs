@@ -35,18 +35,18 @@ static class Program
         Console.WriteLine($"Scene {Engine.scene}: round {PlayerPrefs.GetInt("Round")}, score {player.Score}, sound volume {AudioListener.volume}");
 
         Swing(arm, 200);
-        Hit(player, "OtherHand");
+        Hit(player);
         Host.Run(1);
         Console.WriteLine($"The arm is back at {arm.transform.eulerAngles.x:0}°; the other hand wiggles at {Host.Find<Transform>("OtherHand").eulerAngles.y:0}°");
 
         Swing(arm, 200);
-        Engine.Contact(player.GetComponent<BoxCollider>(), Host.Find<BoxCollider>("Perfect"));
+        Host.Touch("Perfect");
         Console.WriteLine($"Perfect! The multiplier shows \"{player.MultiplierText.text}\"");
-        Hit(player, "OtherHand");
+        Hit(player);
         Host.Run(1);
 
         Swing(arm, 200);
-        Engine.Contact(player.GetComponent<BoxCollider>(), Host.Find<BoxCollider>("Ground"));
+        Host.Touch("Ground");
         Console.WriteLine($"The hand touches the ground: multiplier {player.Multiplier}, text \"{player.MultiplierText.text}\"");
         Host.Run(1);
         Console.WriteLine($"The hint text's alpha is {Host.Find<Text>("HintText").color.a:0.00}");
@@ -76,9 +76,9 @@ static class Program
         Console.WriteLine($"Drag {pixels} px down and release: the arm swings forward at {arm.SwingSpeed}°/s from {arm.transform.eulerAngles.x:0}°, sound {sound}");
     }
 
-    static void Hit(HandScript player, string other)
+    static void Hit(HandScript player)
     {
-        Engine.Contact(player.GetComponent<BoxCollider>(), Host.Find<BoxCollider>(other));
+        Host.Touch("OtherHand");
         Text popup = Scenes.Popup().GetComponent<Text>();
         Host.Run(0.1f);
         string clap = player.GetComponent<AudioSource>().played.Last().name;

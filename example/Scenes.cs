@@ -139,5 +139,8 @@ public static class Host
 
     public static void Click(string buttonName) => GameObject.Find(buttonName).GetComponent<Button>().onClick.Invoke();
 
+    // The player's hand meets the named object.
+    public static void Touch(string other) => Engine.Contact(Find<BoxCollider>("Hand"), Find<BoxCollider>(other));
+
     public static T Find<T>(string name) => GameObject.Find(name).GetComponent<T>();
 }

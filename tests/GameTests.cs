@@ -41,13 +41,12 @@ public class GameTests
 
     static HandScript Player => Host.Find<HandScript>("Hand");
     static ControllerTouch Arm => Host.Find<ControllerTouch>("Arm");
-    static void Touch(string other) => Engine.Contact(Player.GetComponent<BoxCollider>(), Host.Find<BoxCollider>(other));
 
     // A full swing that claps the other hand, then time for the arm to come back.
     static void Clap()
     {
         Host.Drag(200);
-        Touch("OtherHand");
+        Host.Touch("OtherHand");
         Host.Run(1);
     }
 
@@ -225,11 +224,11 @@ public class GameTests
     {
         Load("Game");
         Assert.Equal(1, PlayerPrefs.GetInt("Round"));
-        Touch("OtherHand");
+        Host.Touch("OtherHand");
         Assert.Equal(0, Player.Score);
 
         Host.Drag(200);
-        Touch("OtherHand");
+        Host.Touch("OtherHand");
         Assert.Equal("1", Player.ScoreText.text);
         Assert.Single(Player.GetComponent<AudioSource>().played);
         Assert.True(Arm.IsAHit);
@@ -248,9 +247,9 @@ public class GameTests
     {
         Load("Game");
         Host.Drag(200);
-        Touch("Perfect");
+        Host.Touch("Perfect");
         Assert.Equal("× 2", Player.MultiplierText.text);
-        Touch("OtherHand");
+        Host.Touch("OtherHand");
         Host.Run(1);
         Clap();
         Assert.Equal(4, Player.Score);
@@ -260,8 +259,8 @@ public class GameTests
         Assert.Equal(5, Player.Score);
 
         Host.Drag(200);
-        Touch("Perfect");
-        Touch("Ground");
+        Host.Touch("Perfect");
+        Host.Touch("Ground");
         Assert.Equal((1, 0, " "), (Player.Multiplier, Player.perfectStreak, Player.MultiplierText.text));
         Assert.True(Arm.IsAHit);
     }
@@ -329,7 +328,7 @@ public class GameTests
         Host.Run(0.1f);
         Assert.Contains(popup.text, new[] { "COOL!", "NICE!", "SWEET!", "GREAT!", "GOOD!" });
         Host.Drag(200);
-        Touch("Perfect");
+        Host.Touch("Perfect");
         Host.Run(0.1f);
         Assert.Contains(popup.text, new[] { "PERFECT!", "AMAZING!" });
         Host.Run(0.35f);
