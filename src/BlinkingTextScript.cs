@@ -21,7 +21,7 @@ public class BlinkingTextScript : MonoBehaviour {
     {
         while (true)
         {
-            // Matches alpha by its string form, so only an alpha of exactly 0 or 1 takes a branch.
+            // Matches alpha by its string form: a hidden text is shown, any other is hidden.
             switch (text.color.a.ToString())
             {
                 case "0":
@@ -29,6 +29,7 @@ public class BlinkingTextScript : MonoBehaviour {
                     yield return new WaitForSeconds(.5f);
                     break;
                 case "1":
+                default:
                     text.color = new Color(text.color.r, text.color.g, text.color.b, 0);
                     yield return new WaitForSeconds(.5f);
                     break;

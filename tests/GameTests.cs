@@ -367,6 +367,14 @@ public class GameTests
         Assert.Equal(1, text.color.a);
         Host.Run(0.5f);
         Assert.Equal(0, text.color.a);
+
+        // A half-transparent text still blinks, and the game goes on.
+        GameObject half = new GameObject("HalfText");
+        half.AddComponent<Text>().color = new Color(1, 1, 1, 0.5f);
+        half.AddComponent<BlinkingTextScript>();
+        Assert.True(System.Threading.Tasks.Task.Run(() => Host.Run(0.1f)).Wait(5000));
+        Host.Run(0.5f);
+        Assert.Equal(1, half.GetComponent<Text>().color.a);
     }
 
     [Fact]
