@@ -12,23 +12,23 @@ public class ExplosionText : MonoBehaviour {
         int RandomText = Random.Range(0, 5);
         if (RandomText == 0)
         {
-            HitMessage.text = "COOL!".ToString();
+            HitMessage.text = "COOL!";
         }
         if (RandomText == 1)
         {
-            HitMessage.text = "NICE!".ToString() ;
+            HitMessage.text = "NICE!";
         }
         if(RandomText == 2)
         {
-            HitMessage.text = "SWEET!".ToString();
+            HitMessage.text = "SWEET!";
         }
         if (RandomText == 3)
         {
-            HitMessage.text = "GREAT!".ToString();
+            HitMessage.text = "GREAT!";
         }
         if (RandomText == 4)
         {
-            HitMessage.text = "GOOD!".ToString();
+            HitMessage.text = "GOOD!";
         }
 
         // Drawn once, so the perfect word does not flicker between frames.
@@ -47,11 +47,11 @@ public class ExplosionText : MonoBehaviour {
         {
             if (RandomVal < 0.5f)
             {
-                HitMessage.text = "PERFECT!".ToString();
+                HitMessage.text = "PERFECT!";
             }
             else
             {
-                HitMessage.text = "AMAZING!".ToString();
+                HitMessage.text = "AMAZING!";
             }
 
         }

@@ -67,7 +67,7 @@ public class HandScript : MonoBehaviour {
 
             FinalScoreText.text = Score.ToString();
             FinalScoreText2.text = Score.ToString();
-            ScoreText.text = " ".ToString();
+            ScoreText.text = " ";
             HighScoreText.text = PlayerPrefs.GetInt("Highscore").ToString();
             HighScoreText2.text = PlayerPrefs.GetInt("Highscore").ToString();
             FinalScoreText.text = Score.ToString();
@@ -104,7 +104,7 @@ public class HandScript : MonoBehaviour {
             if(perfectStreak == 0)
             {
                 Multiplier = 1;
-                MultiplierText.text = " ".ToString();
+                MultiplierText.text = " ";
             }
 
             int whichSound = Random.Range(0, 3);
@@ -151,7 +151,7 @@ public class HandScript : MonoBehaviour {
 
             if (Multiplier == 1)
             {
-                MultiplierText.text = " ".ToString();
+                MultiplierText.text = " ";
             }
             if (Multiplier >= 2)
             {
@@ -171,7 +171,7 @@ public class HandScript : MonoBehaviour {
             perfectStreak = 0;
 
             Multiplier = 1;
-            MultiplierText.text = " ".ToString();
+            MultiplierText.text = " ";
             ItIsAHit = false;
             
         }
