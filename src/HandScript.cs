@@ -126,11 +126,11 @@ public class HandScript : MonoBehaviour {
 
      
 
-            ControllerTouch ControllerScript = Arm.GetComponent<ControllerTouch>();
-            ControllerScript.IsAHit = true;
+            ControllerTouch ArmScript = Arm.GetComponent<ControllerTouch>();
+            ArmScript.IsAHit = true;
 
             // The return delay is 100 / SwingSpeed seconds, about 0.71 s at 140°/s.
-            Invoke("BackToOrig", (100 / ControllerScript.SwingSpeed));
+            Invoke("BackToOrig", (100 / ArmScript.SwingSpeed));
 
 
            
@@ -163,10 +163,10 @@ public class HandScript : MonoBehaviour {
         // A ground contact returns the arm and clears the combo. Lives is not changed here.
         if (other.gameObject.tag == "Ground")
         {
-            ControllerTouch ControllerScript = Arm.GetComponent<ControllerTouch>();
-            ControllerScript.IsAHit = true;
+            ControllerTouch ArmScript = Arm.GetComponent<ControllerTouch>();
+            ArmScript.IsAHit = true;
 
-            Invoke("BackToOrig", (100 / ControllerScript.SwingSpeed));
+            Invoke("BackToOrig", (100 / ArmScript.SwingSpeed));
 
             perfectStreak = 0;
 
@@ -182,9 +182,9 @@ public class HandScript : MonoBehaviour {
 
     void BackToOrig()
     {
-        ControllerTouch ControllerScript = Arm.GetComponent<ControllerTouch>();
-        ControllerScript.BackToOriginal();
-        ControllerScript.SwingForward = false;
+        ControllerTouch ArmScript = Arm.GetComponent<ControllerTouch>();
+        ArmScript.BackToOriginal();
+        ArmScript.SwingForward = false;
     }
 
     /// <summary>
